@@ -38,9 +38,11 @@ public static class SpeedTest
     // Sends Size bytes from one end while the other reads them, and gives the rate in Mbps.
     static double Transfer(NetworkStream from, NetworkStream to)
     {
+        // Allocated before timing, so that only the transfer is measured.
+        byte[] sent = new byte[Size], received = new byte[Size];
         Stopwatch watch = Stopwatch.StartNew();
-        Task send = Task.Run(() => from.Write(new byte[Size]));
-        to.ReadExactly(new byte[Size]);
+        Task send = Task.Run(() => from.Write(sent));
+        to.ReadExactly(received);
         send.Wait();
         return Size * 8.0 / watch.Elapsed.TotalSeconds / 1e6;
     }
