@@ -35,10 +35,9 @@ public static class SpeedTest
         Console.WriteLine("Packet Loss: Not available.");
     }
 
-    // Sends Size bytes from one end while the other reads them, and gives the rate in Mbps.
+    // Times Size bytes sent from one end to the other, not their buffers' allocation, in Mbps.
     static double Transfer(NetworkStream from, NetworkStream to)
     {
-        // Allocated before timing, so that only the transfer is measured.
         byte[] sent = new byte[Size], received = new byte[Size];
         Stopwatch watch = Stopwatch.StartNew();
         Task send = Task.Run(() => from.Write(sent));
