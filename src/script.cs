@@ -19,8 +19,7 @@ public class script : MonoBehaviour
         // exception skips the writes below.
         File.WriteAllText(path_download, "0");
         File.WriteAllText(path_upload, "0");
-        script test = new script();
-        Dictionary<string, string> Speed = test.GetInternetSpeedInfo();
+        Dictionary<string, string> Speed = GetInternetSpeedInfo();
         if (Speed != null)
         {
             // Keeps only the number before the first space, e.g. "95.2 Mbps" becomes "95.2".
